@@ -1,0 +1,9 @@
+/// <summary>
+/// Three ordered difficulty levels.
+/// </summary>
+public enum Difficulty
+{
+    Low,
+    Medium,
+    High
+};

@@ -1,0 +1,11 @@
+/// <summary>
+/// The kinds of level the game can switch between.
+/// </summary>
+public enum LevelType
+{
+    Match,
+    Join,
+    MatchFast,
+    MatchMorph,
+    JoinMorph,
+};

@@ -1,0 +1,11 @@
+/// <summary>
+/// Shape families that can be generated.
+/// </summary>
+public enum ShapeType
+{
+    Classic,
+    Join,
+    Symmetrical,
+    Voxel,
+    Worm
+};

@@ -1,0 +1,32 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+[RequireComponent(typeof(Image))]
+public class SwapSpritesOnHighScore : MonoBehaviour
+{
+    Image image;
+    public Sprite normalSprite;
+    public Sprite highscoreSprite;
+
+    // Start is called before the first frame update
+    void Start()
+    {
+        image = GetComponent<Image>();
+
+        // Subscribed in Start and never removed.
+        GameManager.OnNewGame += OnNewGame;
+        GameManager.OnHighscoreChange += OnHighscoreChange;
+    }
+
+    void OnNewGame(string message, GameManager.GameData data) {
+        SetSprite(normalSprite);
+    }
+
+    void OnHighscoreChange(string message, GameManager.GameData data) {
+        SetSprite(highscoreSprite);
+    }
+
+    void SetSprite(Sprite s) {
+        image.sprite = s;
+    }
+}
