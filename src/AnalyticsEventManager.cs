@@ -106,7 +106,7 @@ public class AnalyticsEventManager : MonoBehaviour
     /// <summary>
     /// Events with parameters are never queued. They are dropped while Firebase is not ready.
     /// </summary>
-    public void Dispatch(string eventName, Parameter[] parameters)
+    public void Dispatch(string eventName, params Parameter[] parameters)
     {
         if (analyticsEnabled == 1)
         {

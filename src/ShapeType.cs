@@ -7,5 +7,6 @@ public enum ShapeType
     Join,
     Symmetrical,
     Voxel,
-    Worm
+    Worm,
+    Token
 };

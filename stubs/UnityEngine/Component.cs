@@ -1,0 +1,53 @@
+// Stand-in for the Unity engine: anything attached to a GameObject.
+using System;
+
+namespace UnityEngine
+{
+    public class Component : Object
+    {
+        internal bool awoken;
+        internal bool started;
+        internal bool enableSent;
+
+        public GameObject gameObject { get; private set; }
+
+        public Transform transform
+        {
+            get { return gameObject.transform; }
+        }
+
+        public string tag
+        {
+            get { return gameObject.tag; }
+            set { gameObject.tag = value; }
+        }
+
+        public override string name
+        {
+            get { return gameObject.name; }
+            set { gameObject.name = value; }
+        }
+
+        internal virtual void Attach(GameObject owner)
+        {
+            gameObject = owner;
+            awoken = started = enableSent = destroyed = false;
+            owner.components.Add(this);
+        }
+
+        public T GetComponent<T>()
+        {
+            return gameObject.GetComponent<T>();
+        }
+
+        public T GetComponentInChildren<T>()
+        {
+            return gameObject.GetComponentInChildren<T>();
+        }
+
+        public Component[] GetComponentsInChildren(Type type)
+        {
+            return gameObject.GetComponentsInChildren(type);
+        }
+    }
+}
