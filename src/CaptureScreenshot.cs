@@ -8,7 +8,7 @@ public class CaptureScreenshot : MonoBehaviour
 
     private void Update()
     {
-        if (Input.GetKeyDown(KeyCode.Space))
+        if (Input.GetKeyDown(triggerKey))
         {
             ScreenCapture.CaptureScreenshot("Screenshots/screenshot_" + additionalInfo + "_" + screenshotId.ToString() + ".png");
             // Increments so the next capture writes a new file instead of overwriting.

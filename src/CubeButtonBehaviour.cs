@@ -19,7 +19,7 @@ public class CubeButtonBehaviour : MonoBehaviour
     public void OnClick()
     {
         cube.SetAngle(new Vector3(rotateX, rotateY, 0));
-        // Raised without a null check, so a subscriber must exist. The angle is set first.
-        OnPlayerChoice();
+        // The angle is set first.
+        if (OnPlayerChoice != null) OnPlayerChoice();
     }
 }

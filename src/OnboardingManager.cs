@@ -244,8 +244,8 @@ public class OnboardingManager : MonoBehaviour
 
     public void Skip()
     {
-        // Idle stops Update from acting; coroutines already started still run and can change state
-        // later.
+        // Idle stops Update from acting, and no transition started earlier may change state later.
+        StopAllCoroutines();
         SetLevelState(LevelState.Idle);
         if (OnOnboardingComplete != null) OnOnboardingComplete(currentScript);
 

@@ -32,8 +32,7 @@ public class RandomObjectRotation : MonoBehaviour
 		if (!spinController.isRotating)
 		{
 			yAngle += Time.deltaTime * rotationSpeed * randomDirection;
-			// Quaternion components are used here as if they were Euler x and z angles.
-			transform.localRotation = Quaternion.Euler(new Vector3(transform.rotation.x, yAngle, transform.rotation.z));
+			transform.localRotation = Quaternion.Euler(new Vector3(transform.localEulerAngles.x, yAngle, transform.localEulerAngles.z));
 		}
 		else
 		{

@@ -13,6 +13,7 @@ public class ShapeRotator : MonoBehaviour
 
 	void Start()
 	{
+		SetRotation(gameObject);
 	}
 
 	public Vector3 GetRotation()

@@ -52,13 +52,10 @@ public class ShapeSpawner : MonoBehaviour
         }
     }
 
-    /// <summary>
-    /// Resets only the progress; the elapsed time is not cleared, so a second run begins where the
-    /// last one stopped.
-    /// </summary>
     public void StartTransition()
     {
         transitionProgress = 0f;
+        transitionTimeElapsed = 0f;
     }
 
     public void StartTransitionDelayed()

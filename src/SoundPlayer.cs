@@ -35,7 +35,7 @@ public class SoundPlayer : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-
+        SetMute(PlayerPrefs.GetInt("SoundMute", 0) == 1);
     }
 
     public void Play(string name) {

@@ -59,6 +59,8 @@ public class TimerController : MonoBehaviour
                     SoundPlayer.Instance.Play("timer");
                 }
             }
+
+            UpdateTimerText();
         }
     }
 
