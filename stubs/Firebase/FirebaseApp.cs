@@ -8,11 +8,12 @@ namespace Firebase
     public static class FirebaseApp
     {
         /// <summary>
-        /// Completes on another thread, after the call has returned, as the real check does.
+        /// Completes after the call has returned: on the caller's frame loop when it has one.
         /// </summary>
-        public static Task<DependencyStatus> CheckAndFixDependenciesAsync()
+        public static async Task<DependencyStatus> CheckAndFixDependenciesAsync()
         {
-            return Task.Run(() => DependencyStatus.Available);
+            await Task.Yield();
+            return DependencyStatus.Available;
         }
     }
 }
