@@ -44,7 +44,7 @@ namespace UnityEngine
             get
             {
                 float sx = Math.Clamp(2f * (w * x - y * z), -1f, 1f);
-                float ex = MathF.Asin(sx);
+                float ex = MathF.Atan2(sx, MathF.Sqrt(MathF.Pow(2f * (x * y + w * z), 2f) + MathF.Pow(1f - 2f * (x * x + z * z), 2f)));
                 float ey, ez;
                 if (MathF.Abs(sx) > 0.99999f)
                 {
