@@ -68,12 +68,12 @@ public class TutorialScene
         analytics.dataToggle = Scene.Add<Toggle>("DataToggle", analytics.transform);
 
         UIManager ui = scene.ui = Scene.Add<UIManager>("UI", root.transform);
-        ui.pauseMenu = Screen("PauseMenu", ui, false);
-        ui.gameUI = Screen("GameUI", ui, false);
-        ui.unscaledGameUI = Screen("UnscaledGameUI", ui, false);
-        ui.gameOverUI = Screen("GameOverUI", ui, false);
-        ui.mainMenu = Screen("MainMenu", ui, false);
-        ui.onboardingUI = Screen("OnboardingUI", ui, true);
+        ui.pauseMenu = Panel("PauseMenu", ui, false);
+        ui.gameUI = Panel("GameUI", ui, false);
+        ui.unscaledGameUI = Panel("UnscaledGameUI", ui, false);
+        ui.gameOverUI = Panel("GameOverUI", ui, false);
+        ui.mainMenu = Panel("MainMenu", ui, false);
+        ui.onboardingUI = Panel("OnboardingUI", ui, true);
         ui.boosterUIContainer = Scene.Add("Boosters", ui.gameUI.transform).transform;
         ui.announcer = Scene.Add<RewardAnnouncer>("RewardAnnouncer", ui.transform);
         ui.levelTypeChangeUIController = Scene.Add<LevelTypeChangeUIController>("LevelType", ui.transform);
@@ -140,7 +140,7 @@ public class TutorialScene
         return data;
     }
 
-    static Image Screen(string name, UIManager ui, bool active)
+    static Image Panel(string name, UIManager ui, bool active)
     {
         Image screen = Scene.Add<Image>(name, ui.transform);
         screen.gameObject.SetActive(active);

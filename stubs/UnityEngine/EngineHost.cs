@@ -103,7 +103,7 @@ namespace UnityEngine
         /// </summary>
         public static void Touch(Vector2 position, TouchPhase phase = TouchPhase.Began, Vector2 deltaPosition = default)
         {
-            Input.pendingTouches.Add(new Touch { position = position, phase = phase, deltaPosition = deltaPosition, fingerId = Input.pendingTouches.Count });
+            Input.pendingTouches.Add(new Touch { position = position, phase = phase, deltaPosition = deltaPosition });
         }
 
         /// <summary>
@@ -290,7 +290,6 @@ namespace UnityEngine
             c.waitFor = c.routine.Current;
             c.frame = Time.frameCount;
             if (c.waitFor is WaitForSeconds w) c.wakeTime = Time.now + w.seconds - 1e-6;
-            if (c.waitFor is IEnumerator nested) c.waitFor = StartCoroutine(c.owner, nested, null);
         }
 
         static bool Ready(Coroutine c)
@@ -299,7 +298,6 @@ namespace UnityEngine
             {
                 case WaitForSeconds _: return Time.frameCount > c.frame && Time.now >= c.wakeTime;
                 case AsyncOperation op: return op.isDone;
-                case Coroutine nested: return nested.done;
                 default: return Time.frameCount > c.frame;
             }
         }

@@ -8,27 +8,26 @@ namespace UnityEngine
     {
         public Vector2 velocity;
         public float angularVelocity;
-        public float mass = 1f;
         public float gravityScale = 1f;
         Vector2 force;
         float torque;
 
         public void AddForce(Vector2 force, ForceMode2D mode)
         {
-            if (mode == ForceMode2D.Impulse) velocity = velocity + force * (1f / mass);
+            if (mode == ForceMode2D.Impulse) velocity = velocity + force;
             else this.force = this.force + force;
         }
 
         public void AddTorque(float torque, ForceMode2D mode)
         {
-            if (mode == ForceMode2D.Impulse) angularVelocity += torque / mass;
+            if (mode == ForceMode2D.Impulse) angularVelocity += torque;
             else this.torque += torque;
         }
 
         internal void Step(float deltaTime)
         {
-            velocity = velocity + (force * (1f / mass) + new Vector2(0f, -9.81f * gravityScale)) * deltaTime;
-            angularVelocity += torque / mass * deltaTime;
+            velocity = velocity + (force + new Vector2(0f, -9.81f * gravityScale)) * deltaTime;
+            angularVelocity += torque * deltaTime;
             force = Vector2.zero;
             torque = 0f;
             transform.position = transform.position + (Vector3)(velocity * deltaTime);

@@ -7,11 +7,6 @@ namespace UnityEngine
 
         public static float deltaTime { get; internal set; }
 
-        public static float time
-        {
-            get { return (float)now; }
-        }
-
         public static int frameCount { get; internal set; }
     }
 }
