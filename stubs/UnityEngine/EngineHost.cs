@@ -55,7 +55,6 @@ namespace UnityEngine
         /// </summary>
         public static void RunFrame(float deltaTime = 1f / 60f)
         {
-            SynchronizationContext.SetSynchronizationContext(context);
             Time.deltaTime = deltaTime;
             Time.now += deltaTime;
             Time.frameCount++;
