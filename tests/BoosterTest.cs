@@ -65,10 +65,10 @@ public class BoosterTest : SceneTest
         Assert.Null(boosters.GetBooster(Booster.BoosterType.Life));
         boosters.CreateBooster(Booster.BoosterType.Life, 4);
         Assert.Equal(4, boosters.GetBooster(Booster.BoosterType.Life).charge);
-        int inactive = boosters.GetInactiveBoosters().Count;
+        int inactive = boosters.GetInactiveBoosters().Count, active = boosters.activeBoosters.Count;
         boosters.ActivateRandomInactiveBooster();
         Assert.Equal(inactive - 1, boosters.GetInactiveBoosters().Count);
-        Assert.Equal(5, boosters.activeBoosters.Count);
+        Assert.Equal(active + 1, boosters.activeBoosters.Count);
     }
 
     [Fact]
