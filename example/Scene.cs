@@ -27,6 +27,17 @@ public static class Scene
     }
 
     /// <summary>
+    /// A camera tagged "MainCamera" at z = -10, looking along z.
+    /// </summary>
+    public static Camera MainCamera(Transform parent)
+    {
+        Camera camera = Add<Camera>("Main Camera", parent);
+        camera.tag = "MainCamera";
+        camera.transform.localPosition = new Vector3(0f, 0f, -10f);
+        return camera;
+    }
+
+    /// <summary>
     /// An inactive root: what is built under it waits for its activation.
     /// </summary>
     public static GameObject Root(string name)

@@ -34,9 +34,7 @@ public class TutorialScene
         GameObject prefabs = Scene.Add("Prefabs", root.transform);
         prefabs.SetActive(false);
 
-        Camera camera = Scene.Add<Camera>("Main Camera", root.transform);
-        camera.tag = "MainCamera";
-        camera.transform.localPosition = new Vector3(0, 0, -10);
+        Scene.MainCamera(root.transform);
 
         GameObject token = Shape("Token", prefabs.transform);
         Shape("TokenTask", token.transform);

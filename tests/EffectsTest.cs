@@ -59,7 +59,7 @@ public class EffectsTest : SceneTest
     public void MenuLetterSpinsWhenDraggedAndIdlesWithItsTilt()
     {
         GameObject root = Scene.Root("Menu");
-        Camera camera = MainCamera(root.transform);
+        Camera camera = Scene.MainCamera(root.transform);
         GameObject letter = Scene.Add("Letter", root.transform, typeof(BoxCollider), typeof(Rigidbody), typeof(ObjectSpinController), typeof(RandomObjectRotation));
         letter.tag = "MenuLetter";
         letter.transform.localEulerAngles = new Vector3(20f, 0f, 0f);
@@ -90,7 +90,7 @@ public class EffectsTest : SceneTest
     public void BordersShowTheLineThatIsSeen()
     {
         GameObject root = Scene.Root("Frame");
-        MainCamera(root.transform);
+        Scene.MainCamera(root.transform);
         GameObject prefabs = Scene.Add("Prefabs", root.transform);
         prefabs.SetActive(false);
         GameObject[] lines = { Scene.Add("Continuous", prefabs.transform, typeof(LineRenderer)), Scene.Add("Dashed", prefabs.transform, typeof(LineRenderer)) };
@@ -155,7 +155,7 @@ public class EffectsTest : SceneTest
     public void DarkModeFadesTheBackground()
     {
         GameObject root = Scene.Root("Dark");
-        Camera camera = MainCamera(root.transform);
+        Camera camera = Scene.MainCamera(root.transform);
         camera.backgroundColor = new Color(1f, 1f, 1f);
         EnterTheDarkMode dark = Scene.Add<EnterTheDarkMode>("Onboarding", root.transform);
         dark.darkColor = new Color(0f, 0f, 0f);

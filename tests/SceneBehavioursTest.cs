@@ -10,7 +10,7 @@ public class SceneBehavioursTest : SceneTest
     public void LayoutHelpersPlaceAndSize()
     {
         GameObject root = Scene.Root("Layout");
-        Camera camera = MainCamera(root.transform);
+        Camera camera = Scene.MainCamera(root.transform);
         GameObject a = Scene.Add("A", root.transform), b = Scene.Add("B", root.transform);
         b.transform.localPosition = new Vector3(2f, 0f, 0f);
         PositionRelativeToGameObject follow = Scene.Add<PositionRelativeToGameObject>("Follow", root.transform);

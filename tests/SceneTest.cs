@@ -21,17 +21,6 @@ public abstract class SceneTest : IDisposable
         Console.SetOut(output);
     }
 
-    /// <summary>
-    /// A camera tagged "MainCamera" at z = -10, looking along z.
-    /// </summary>
-    protected static Camera MainCamera(Transform parent)
-    {
-        Camera camera = Scene.Add<Camera>("Main Camera", parent);
-        camera.tag = "MainCamera";
-        camera.transform.localPosition = new Vector3(0f, 0f, -10f);
-        return camera;
-    }
-
     protected string Output
     {
         get { return output.ToString(); }

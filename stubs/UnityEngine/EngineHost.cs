@@ -166,7 +166,7 @@ namespace UnityEngine
             List<GameObject> tree = Tree(root).ToList();
             if (nowActive)
             {
-                Wake(tree, null);
+                Wake(tree.SelectMany(go => go.components).ToList());
                 return;
             }
             foreach (Component c in tree.SelectMany(go => go.components).ToList())
@@ -177,11 +177,10 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// Awake for every component of the objects (or only the one given), then OnEnable.
+        /// Awake for every component given, then OnEnable.
         /// </summary>
-        internal static void Wake(List<GameObject> tree, Component only)
+        internal static void Wake(List<Component> all)
         {
-            List<Component> all = only != null ? new List<Component> { only } : tree.SelectMany(go => go.components).ToList();
             foreach (Component c in all)
             {
                 if (!c.awoken && c.gameObject.activeInHierarchy)

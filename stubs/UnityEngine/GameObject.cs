@@ -68,7 +68,7 @@ namespace UnityEngine
             }
             Component c = (Component)Activator.CreateInstance(type, true);
             c.Attach(this);
-            if (activeInHierarchy) EngineHost.Wake(new List<GameObject> { this }, c);
+            if (activeInHierarchy) EngineHost.Wake(new List<Component> { c });
             return c;
         }
 
