@@ -123,11 +123,11 @@ public class AnalyticsEventManager : MonoBehaviour
         {
             // Set before Dispatch, which ignores events while the flag is 0.
             analyticsEnabled = 1;
+            FirebaseAnalytics.SetAnalyticsCollectionEnabled(true);
             Dispatch("analytics_state_changed", new Parameter[]
             {
                 new Parameter("state", 1)
             });
-            FirebaseAnalytics.SetAnalyticsCollectionEnabled(true);
         } else
         {
             analyticsEnabled = 0;

@@ -94,25 +94,33 @@ public class BoosterController : MonoBehaviour
         {
             case Booster.BoosterType.Life:
                 b.charge += 1;
+                b.chargeLastAdded = 1;
                 break;
             case Booster.BoosterType.Timestop:
                 b.charge += 3;
+                b.chargeLastAdded = 3;
                 break;
             case Booster.BoosterType.Luck:
                 b.charge += 3;
+                b.chargeLastAdded = 3;
                 break;
             case Booster.BoosterType.LessOptions:
                 b.maxCharge = 7;
                 b.charge = 5;
+                b.chargeLastAdded = 5;
                 break;
             case Booster.BoosterType.NookedUp:
                 b.charge += 1;
+                b.chargeLastAdded = 1;
                 break;
             default:
                 Debug.Log("Booster not found.");
                 break;
         }
-        activeBoosters.Add(b);
+        if (!activeBoosters.Contains(b))
+        {
+            activeBoosters.Add(b);
+        }
         // Raised without a null check, so a subscriber must be attached first.
         OnBoosterChange(activeBoosters);
     }

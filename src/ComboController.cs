@@ -123,6 +123,7 @@ public class ComboController : MonoBehaviour
         multiplier = 1;
         currentLevel = 0;
         transitionProgress = 0f;
+        maximumLevelReached = false;
 
         for (int i = comboProgressBars.Length - 1; i >= 0; i--)
         {

@@ -23,10 +23,10 @@ public class DashColorFlipper : MonoBehaviour
     {
         if (progress < 1)
         {
-            rend.startColor = Color.Lerp(fromColor, toColor, progress);
-            rend.endColor = Color.Lerp(fromColor, toColor, progress);
             // Advances per frame, not per second: speed 0.1 finishes in 10 frames.
             progress += speed;
+            rend.startColor = Color.Lerp(fromColor, toColor, progress);
+            rend.endColor = Color.Lerp(fromColor, toColor, progress);
         }
     }
 

@@ -70,7 +70,7 @@ public class TimerController : MonoBehaviour
         float milisec = Mathf.Floor((time - seconds) * 1000);
 
         string secondsText = ((seconds >= 10) ? seconds.ToString() : "0" + seconds.ToString());
-        string milisecText = ((milisec >= 10) ? milisec.ToString() : "0" + milisec.ToString());
+        string milisecText = milisec.ToString("000");
 
         timerText.text = secondsText + ":" + milisecText;
     }

@@ -61,6 +61,8 @@ public class AnalyticsTest : SceneTest
         next.Dispatch("next_start");
         Assert.False(next.dataToggle.isOn);
         Assert.DoesNotContain("next_start", Output);
+        next.SetAnalyticsState(true);
+        Assert.Contains("analytics: analytics_state_changed state=1", Output);
     }
 
     [Theory]

@@ -60,6 +60,9 @@ public class BoosterTest : SceneTest
         Assert.True(luck.active);
         Assert.Equal(6, luck.charge);
         Assert.Equal(before, RewardSounds);
+        boosters.ActivateBooster(luck);
+        Assert.Equal("+3", s.announcer.chargeText.text);
+        Assert.Single(boosters.activeBoosters, luck);
 
         boosters.RemoveBooster(Booster.BoosterType.Life);
         Assert.Null(boosters.GetBooster(Booster.BoosterType.Life));

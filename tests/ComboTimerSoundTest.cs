@@ -59,6 +59,7 @@ public class ComboTimerSoundTest : SceneTest
 
         combo.ResetLevel();
         Assert.Equal(new[] { 0, 1, 0, 0 }, new[] { combo.comboLevelStage, combo.multiplier, combo.currentLevel, combo.CurrentComboLevel });
+        Assert.False(combo.maximumLevelReached);
         Assert.Same(combo.GetCurrentComboBar(), reported.Last());
 
         Text text = flipping.GetComponent<Text>();
@@ -94,9 +95,9 @@ public class ComboTimerSoundTest : SceneTest
         run(0.6f);
         Assert.Equal("FadeIn", bar.state);
         Assert.Equal(timer.time / 4.5f, timer.progressBar.fillAmount, 4);
-        run(3f);
+        run(3.45f);
         Assert.Equal(4, Regex.Matches(Output, "sound: timer").Count);
-        Assert.Matches("^01:[0-9]{2,3}$", timer.timerText.text);
+        Assert.Matches("^01:0[0-9]{2}$", timer.timerText.text);
 
         timer.TimerPause();
         float held = timer.time;

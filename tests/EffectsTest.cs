@@ -118,10 +118,10 @@ public class EffectsTest : SceneTest
         Assert.Equal(new Color(0f, 0f, 0f), line.endColor);
         divider.transform.localPosition = Vector3.zero;
         EngineHost.RunSeconds(0.1f);
-        Assert.Equal(0.75f, line.endColor.g);
+        Assert.Equal(1f, line.endColor.g);
         divider.transform.localPosition = new Vector3(10f, 0f, 0f);
         EngineHost.RunSeconds(0.1f);
-        Assert.Equal(0.1875f, line.endColor.g);
+        Assert.Equal(0f, line.endColor.g);
     }
 
     static BorderController Border(string name, Transform parent, GameObject[] lines, float z)
