@@ -128,13 +128,15 @@ public class AnalyticsEventManager : MonoBehaviour
             {
                 new Parameter("state", 1)
             });
+            // Events queued from now on need the queue, which Start runs only when enabled.
+            StartCoroutine(ManageQueue(1));
         } else
         {
-            analyticsEnabled = 0;
             Dispatch("analytics_state_changed", new Parameter[]
             {
                 new Parameter("state", 0)
             });
+            analyticsEnabled = 0;
             FirebaseAnalytics.SetAnalyticsCollectionEnabled(false);
         }
 

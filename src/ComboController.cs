@@ -162,8 +162,8 @@ public class ComboController : MonoBehaviour
     {
         comboText.text = "x" + multiplier.ToString();
         comboText.gameObject.SetActive(true);
-        // The string must match DisableComboText. The text hides after one second.
-        Invoke("DisableComboText", 1f);
+        // The string must match DisableComboText. The text hides after comboTextLifetime seconds.
+        Invoke("DisableComboText", comboTextLifetime);
     }
 
     public void DisableComboText()

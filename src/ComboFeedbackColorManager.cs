@@ -11,6 +11,11 @@ public class ComboFeedbackColorManager : MonoBehaviour
         ComboController.OnComboBarStageChange += SetColor;
     }
 
+    void OnDestroy()
+    {
+        ComboController.OnComboBarStageChange -= SetColor;
+    }
+
     void SetColor()
     {
         // Stages past the end of the colour array keep the last colour set.

@@ -25,7 +25,7 @@ public class DashColorController : MonoBehaviour
         {
             foreach (LineRenderer line in dashes)
             {
-                if (line.transform.position.x > divider.transform.position.x && line.transform.position.z > divider.transform.position.y)
+                if (line.transform.position.x > divider.transform.position.x && line.transform.position.z > divider.transform.position.z)
                 {
                     endColor = backgroundColor;
                 }

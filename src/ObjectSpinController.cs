@@ -12,6 +12,7 @@ public class ObjectSpinController : MonoBehaviour
     public bool isRotating = false;
 
     bool isMouseDown = false;
+    Vector3 lastMousePosition;
     RaycastHit hit;
     Rigidbody rb;
 
@@ -20,14 +21,20 @@ public class ObjectSpinController : MonoBehaviour
         rb = GetComponent<Rigidbody>();
     }
 
-    void FixedUpdate()
+    // Presses and releases last one frame, so they are read here and not in the physics step.
+    void Update()
     {
         MouseButtonDown();
         MouseButtonUp();
+    }
 
+    void FixedUpdate()
+    {
         if (Input.GetMouseButton(0) && isMouseDown)
         {
-            Vector2 finger0DeltaPos = Input.GetTouch(0).deltaPosition;
+            // Without a touch, as with a mouse, the drag is the move since the last step.
+            Vector2 finger0DeltaPos = Input.touchCount > 0 ? Input.GetTouch(0).deltaPosition : (Vector2)(Input.mousePosition - lastMousePosition);
+            lastMousePosition = Input.mousePosition;
             // Horizontal drag sets the torque; dragging right turns the object the other way round
             // its up axis.
             rb.AddTorque(transform.up * -finger0DeltaPos.x * speedRotation);
@@ -48,11 +55,12 @@ public class ObjectSpinController : MonoBehaviour
         if (Input.GetMouseButtonDown(0))
         {
             hit = new RaycastHit();
-            if (Physics.Raycast(objectCam.ScreenPointToRay(Input.GetTouch(0).position), out hit)
+            if (Physics.Raycast(objectCam.ScreenPointToRay(Input.mousePosition), out hit)
                 && hit.collider.tag == OBJECT_TAG && transform == hit.collider.transform)
             {
                 isRotating = true;
                 isMouseDown = true;
+                lastMousePosition = Input.mousePosition;
             }
         }
     }

@@ -64,6 +64,11 @@ public class OnboardingManager : MonoBehaviour
         GameManager.OnGameStateChange += FollowGameState;
     }
 
+    void OnDestroy()
+    {
+        GameManager.OnGameStateChange -= FollowGameState;
+    }
+
     public void StartOnboarding(OnboardingScript script)
     {
         // Idle first, so an Update running before the transition coroutine does nothing with stale

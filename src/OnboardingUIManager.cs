@@ -12,11 +12,19 @@ public class OnboardingUIManager : MonoBehaviour {
     // Use this for initialization
     void Start ()
     {
-        // Static events hold this handler for as long as they exist, because it is never removed.
+        // Static events outlive the scene, so the handlers are removed again in OnDestroy.
         OnboardingManager.OnOnboardingComplete += ClearOnboardingUI;
         OnboardingManager.OnOnboardingScriptStageChange += FollowOnboardingStageChange;
         OnboardingManager.OnOnboardingLevelSuccess += OnOnboardingSuccess;
         OnboardingManager.OnOnboardingLevelFail += OnOnboardingFail;
+    }
+
+    void OnDestroy()
+    {
+        OnboardingManager.OnOnboardingComplete -= ClearOnboardingUI;
+        OnboardingManager.OnOnboardingScriptStageChange -= FollowOnboardingStageChange;
+        OnboardingManager.OnOnboardingLevelSuccess -= OnOnboardingSuccess;
+        OnboardingManager.OnOnboardingLevelFail -= OnOnboardingFail;
     }
 
     void ClearOnboardingUI(OnboardingScript script)

@@ -19,6 +19,11 @@ public class ScoreFeedbackController : MonoBehaviour
         GameManager.OnScoreChange += AdjustPosition;
     }
 
+    void OnDestroy()
+    {
+        GameManager.OnScoreChange -= AdjustPosition;
+    }
+
     void AdjustPosition(string message, GameManager.GameData eventData)
     {
         // Reacts only to the "ScoreChange" message.

@@ -13,9 +13,15 @@ public class SwapSpritesOnHighScore : MonoBehaviour
     {
         image = GetComponent<Image>();
 
-        // Subscribed in Start and never removed.
+        // Subscribed in Start and removed in OnDestroy.
         GameManager.OnNewGame += OnNewGame;
         GameManager.OnHighscoreChange += OnHighscoreChange;
+    }
+
+    void OnDestroy()
+    {
+        GameManager.OnNewGame -= OnNewGame;
+        GameManager.OnHighscoreChange -= OnHighscoreChange;
     }
 
     void OnNewGame(string message, GameManager.GameData data) {

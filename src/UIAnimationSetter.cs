@@ -53,6 +53,14 @@ public class UIAnimationSetter : MonoBehaviour
         }
     }
 
+    void OnDestroy()
+    {
+        GameManager.OnScoreChange -= Trigger;
+        ComboController.OnComboBarStageChange -= Trigger;
+        RewardAnnouncer.OnRewardAnnounce -= Trigger;
+        LevelTypeChangeUIController.OnLevelTypeChangeAnnounce -= Trigger;
+    }
+
     /// <summary>
     /// Event-signature overload, so the method can be added to the game's static events.
     /// </summary>

@@ -70,6 +70,16 @@ public class UIManager : MonoBehaviour
         ComboController.OnComboBarUIChange += FollowComboBarUIChange;
     }
 
+    void OnDestroy()
+    {
+        GameManager.OnNewGame -= Init;
+        GameManager.OnGameStateChange -= FollowGameState;
+        GameManager.OnScoreChange -= FollowScoreChange;
+
+        BoosterController.OnBoosterChange -= FollowBoosterChange;
+        ComboController.OnComboBarUIChange -= FollowComboBarUIChange;
+    }
+
     private void Start()
     {
         // Points has no small sprite, so it never gets a slot in the booster bar.

@@ -68,6 +68,9 @@ public class ComboTimerSoundTest : SceneTest
         Assert.NotEqual(before, text.color);
         EngineHost.RunSeconds(0.5f);
         Assert.Equal(before, text.color);
+        Object.Destroy(feedback.gameObject);
+        EngineHost.RunFrame();
+        combo.LevelUp();
     }
 
     [Fact]

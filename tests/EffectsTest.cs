@@ -142,6 +142,7 @@ public class EffectsTest : SceneTest
         dashes.foregroundColor = new Color(0f, 0f, 0f);
         dashes.backgroundColor = new Color(1f, 1f, 1f);
         dashes.divider = Scene.Add("Divider", root.transform);
+        dashes.divider.transform.localPosition = new Vector3(0f, 2f, 0f);
         LineRenderer near = Scene.Add<LineRenderer>("Near", dashes.transform);
         LineRenderer past = Scene.Add<LineRenderer>("Past", dashes.transform);
         past.transform.localPosition = new Vector3(1f, 0f, 1f);

@@ -70,6 +70,9 @@ public class GameUITest : SceneTest
         s.game.NewGame();
         Assert.Equal("normal", badge.sprite.name);
         Assert.Equal("1500", s.ui.highscoreTexts[0].text);
+        Object.Destroy(s.root);
+        EngineHost.RunFrame();
+        new GameScene().Start().game.AddScore(2000);
     }
 
     [Fact]

@@ -55,6 +55,15 @@ public class TutorialTest : SceneTest
         Assert.Contains("analytics: tutorial_complete tutorial_name=Tutorial", Output);
         Assert.Contains("sound: rotate-start", Output);
         Assert.Equal("TokenSolution(Clone)", scene.onboarding.solutionContainer.GetComponentInChildren<ShapeSpawner>().transform.GetChild(0).name);
+
+        Object.Destroy(scene.root);
+        EngineHost.RunFrame();
+        TutorialScene again = TutorialScene.Build();
+        again.root.SetActive(true);
+        again.Run(0.5f);
+        again.onboarding.StartOnboarding(again.script);
+        again.Run(1f);
+        Assert.Equal("This is your shape.", Texts.Last());
     }
 
     [Fact]

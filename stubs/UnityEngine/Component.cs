@@ -1,4 +1,5 @@
-// Stand-in for the Unity engine: anything attached to a GameObject.
+// Stand-in for the Unity engine: anything attached to a GameObject. A destroyed component throws
+// MissingReferenceException when its object is reached, as in the engine.
 using System;
 
 namespace UnityEngine
@@ -9,7 +10,21 @@ namespace UnityEngine
         internal bool started;
         internal bool enableSent;
 
-        public GameObject gameObject { get; private set; }
+        GameObject owner;
+
+        public GameObject gameObject
+        {
+            get
+            {
+                Reach();
+                return owner;
+            }
+        }
+
+        internal void Reach()
+        {
+            if (destroyed) throw new MissingReferenceException("The object of type '" + GetType().Name + "' has been destroyed but you are still trying to access it.");
+        }
 
         public Transform transform
         {
@@ -30,7 +45,7 @@ namespace UnityEngine
 
         internal virtual void Attach(GameObject owner)
         {
-            gameObject = owner;
+            this.owner = owner;
             awoken = started = enableSent = destroyed = false;
             owner.components.Add(this);
         }

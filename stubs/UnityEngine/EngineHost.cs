@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine: the host side that the engine itself would be. It keeps the
 // scene's objects, sends the engine's messages (Awake, OnEnable, Start, FixedUpdate, Update,
-// OnDisable, OnTriggerEnter, OnTriggerExit), runs frames, coroutines, invokes and awaited
+// OnDisable, OnDestroy, OnTriggerEnter, OnTriggerExit), runs frames, coroutines, invokes and awaited
 // continuations, steps the physics and applies destroys at the end of a frame. example/ and the
 // tests drive it; the game's scripts never call it.
 using System;
@@ -331,6 +331,11 @@ namespace UnityEngine
             go.SetActive(false);
             List<GameObject> tree = new List<GameObject>();
             Collect(go, tree);
+            foreach (Component c in tree.SelectMany(g => g.components).ToList())
+            {
+                if (c.awoken) Send(c, "OnDestroy");
+            }
+            go.transform.SetParent(null, false);
             foreach (GameObject g in tree)
             {
                 g.destroyed = true;
@@ -338,7 +343,6 @@ namespace UnityEngine
                 objects.Remove(g);
             }
             invocations.RemoveAll(i => i.owner.destroyed);
-            go.transform.SetParent(null, false);
         }
 
         static void Collect(GameObject go, List<GameObject> tree)

@@ -30,9 +30,12 @@ namespace UnityEngine
         {
             touches = pendingTouches;
             keys = pendingKeys;
+            if (touches.Count > 0) mousePosition = touches[0].position;
             pendingTouches = new List<Touch>();
             pendingKeys = new HashSet<KeyCode>();
         }
+
+        public static Vector3 mousePosition { get; private set; }
 
         public static int touchCount
         {

@@ -4,7 +4,21 @@ namespace UnityEngine
 {
     public class RectTransform : Transform
     {
-        public Vector2 anchoredPosition;
+        Vector2 anchored;
         public Vector2 sizeDelta;
+
+        public Vector2 anchoredPosition
+        {
+            get
+            {
+                Reach();
+                return anchored;
+            }
+            set
+            {
+                Reach();
+                anchored = value;
+            }
+        }
     }
 }

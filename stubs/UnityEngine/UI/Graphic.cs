@@ -8,8 +8,21 @@ namespace UnityEngine.UI
 
     public class Image : Graphic
     {
-        public Sprite sprite;
+        Sprite shown;
         public float fillAmount = 1f;
+
+        /// <summary>
+        /// Throws on a destroyed image, as the engine does when it marks the image for redrawing.
+        /// </summary>
+        public Sprite sprite
+        {
+            get { return shown; }
+            set
+            {
+                Reach();
+                shown = value;
+            }
+        }
     }
 
     public class Text : Graphic
