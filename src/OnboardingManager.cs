@@ -97,10 +97,10 @@ public class OnboardingManager : MonoBehaviour
 
     public void ClearLevelObjects()
     {
-        ShapeSpawner objS = solutionContainer.GetComponentInChildren<ShapeSpawner>();
-        if (objS != null)
+        ShapeSpawner solutionSpawner = solutionContainer.GetComponentInChildren<ShapeSpawner>();
+        if (solutionSpawner != null)
         {
-            objS.ClearShape();
+            solutionSpawner.ClearShape();
         }
 
         if (currentContainer != null)
@@ -168,7 +168,7 @@ public class OnboardingManager : MonoBehaviour
     /// </summary>
     void StartLevel(Level level)
     {
-        ShapeSpawner objS = solutionContainer.GetComponentInChildren<ShapeSpawner>();
+        ShapeSpawner solutionSpawner = solutionContainer.GetComponentInChildren<ShapeSpawner>();
 
         ClearLevelObjects();
 
@@ -181,20 +181,20 @@ public class OnboardingManager : MonoBehaviour
 
         currentContainer = Instantiate(standardTaskContainer, taskShapeContainer.transform);
 
-        ShapeSpawner shapeS = currentContainer.GetComponentInChildren<ShapeSpawner>();
+        ShapeSpawner taskSpawner = currentContainer.GetComponentInChildren<ShapeSpawner>();
 
         // Only Match levels animate the task shape's rotation instead of snapping it.
         if (level.levelType == LevelType.Match)
-            shapeS.animateRotation = true;
+            taskSpawner.animateRotation = true;
 
-        shapeS.SpawnShape(level.taskShape, level.solutionRotation);
-        objS.SpawnShape(level.solutionShape, level.solutionRotation);
+        taskSpawner.SpawnShape(level.taskShape, level.solutionRotation);
+        solutionSpawner.SpawnShape(level.solutionShape, level.solutionRotation);
 
         // When no hint texts remain, the rotation must start on its own after a delay, since
         // AdvanceOnboarding will not trigger it.
         if (currentScript.CurrentStage().hasReachedFinalState)
         {
-            shapeS.StartTransitionDelayed();
+            taskSpawner.StartTransitionDelayed();
         }
 
         playerChoice = null;
