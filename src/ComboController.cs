@@ -69,7 +69,7 @@ public class ComboController : MonoBehaviour
         {
             // Eases each bar toward level/maxLevels (2 of 4 gives 0.5). Called again and again
             // with a fraction, it converges on that value.
-            comboProgressBars[i].bar.fillAmount = Mathf.Lerp(comboProgressBars[i].bar.fillAmount, (float)comboProgressBars[i].level / (float)comboProgressBars[i].maxLevels, progress);
+            comboProgressBars[i].bar.fillAmount = Mathf.Lerp(comboProgressBars[i].bar.fillAmount, (float)comboProgressBars[i].level / comboProgressBars[i].maxLevels, progress);
         }
     }
 
@@ -154,7 +154,7 @@ public class ComboController : MonoBehaviour
     {
         for (int i = 0; i < comboProgressBars.Length; i++)
         {
-            comboProgressBars[i].bar.fillAmount = Mathf.Lerp(comboProgressBars[i].bar.fillAmount, (float)comboProgressBars[i].level / (float)comboProgressBars[i].maxLevels, 1f);
+            comboProgressBars[i].bar.fillAmount = Mathf.Lerp(comboProgressBars[i].bar.fillAmount, (float)comboProgressBars[i].level / comboProgressBars[i].maxLevels, 1f);
         }
     }
 

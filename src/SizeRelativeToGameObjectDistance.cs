@@ -22,8 +22,8 @@ public class SizeRelativeToGameObjectDistance : MonoBehaviour
 
 	public void SetSize(string message = "", GameManager.GameData eventData = null)
     {
-        Vector3 pos1 = Camera.main.WorldToScreenPoint(obj1.transform.position);;
-        Vector3 pos2 = Camera.main.WorldToScreenPoint(obj2.transform.position);;
+        Vector3 pos1 = Camera.main.WorldToScreenPoint(obj1.transform.position);
+        Vector3 pos2 = Camera.main.WorldToScreenPoint(obj2.transform.position);
         
         // Screen.dpi can be 0 when the device does not report it, and then the margin is lost.
         dpi = overrideDPI ? dpi : Screen.dpi;

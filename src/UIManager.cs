@@ -140,7 +140,7 @@ public class UIManager : MonoBehaviour
         int currHighscore;
         // The value shown in the first text is the starting point; if either text does not parse
         // as a number, nothing is updated.
-        if (int.TryParse((scoreTexts[0].text), out currScore) && int.TryParse((highscoreTexts[0].text), out currHighscore))
+        if (int.TryParse(scoreTexts[0].text, out currScore) && int.TryParse(highscoreTexts[0].text, out currHighscore))
         {
             int scoreToAdd = eventData.score - currScore;
             int highscoreToAdd = eventData.highscore - currHighscore;
